@@ -52,12 +52,11 @@ public class OsdTests
   }
 
   [Fact]
-  public void BlinkAlternatesTheConstructorsTextAndAnEmptyOne()
+  public void BlinkAlternatesTheLatestTextAndAnEmptyOne()
   {
     var osd = Show(new Point(10, 10), 50);
     osd.UpdateText("Off air");
-    Assert.Equal("On air", NextBlink(osd));
     Assert.Equal("", NextBlink(osd));
-    Assert.Equal("On air", NextBlink(osd));
+    Assert.Equal("Off air", NextBlink(osd));
   }
 }

@@ -87,9 +87,8 @@ namespace OSD
             }
             else
             {
-                // originalText is set only in the constructor, and UpdateText never changes it. So
-                // once blinking is on, an "on" tick puts the constructor text back over any text
-                // given to UpdateText.
+                // originalText holds the latest text from the constructor or UpdateText, so an "on"
+                // tick shows that text.
                 displayText = originalText;
             }
 			blinkState = !blinkState;
@@ -111,6 +110,7 @@ namespace OSD
 		public void UpdateText(string TheText)
 		{
 			displayText=TheText;
+			originalText=TheText;
 			UpdateWindowContent();
 		}
 		
@@ -124,21 +124,21 @@ namespace OSD
 
             int _x = windowLocation.X;
             int _y = windowLocation.Y;
-			System.Windows.Forms.Screen _screen=System.Windows.Forms.Screen.FromHandle(this.Handle);
+			System.Windows.Forms.Screen _screen=System.Windows.Forms.Screen.FromRectangle(new System.Drawing.Rectangle(windowLocation, windowSize));
 			
-			// Only the right and bottom edges are pulled back inside the screen, and the offset is
-			// measured from 0. For example, with a screen 1920 wide, a window 300 wide and x =
+			// Only the right and bottom edges of the screen that holds the window are pulled back
+			// inside it. For example, with a screen 1920 wide at x = 0, a window 300 wide and x =
 			// 1800, x becomes 1620. A negative x or y is left as it is.
-			if (_x+windowSize.Width>_screen.Bounds.Width)
+			if (_x+windowSize.Width>_screen.Bounds.Right)
 			{
-                _x = _screen.Bounds.Width - windowSize.Width;		//OSD位置跳转
+                _x = _screen.Bounds.Right - windowSize.Width;		//OSD位置跳转
 
 			}
 
-            if (_y + windowSize.Height > _screen.Bounds.Height)
+            if (_y + windowSize.Height > _screen.Bounds.Bottom)
             {
 
-                _y = _screen.Bounds.Height - windowSize.Height;
+                _y = _screen.Bounds.Bottom - windowSize.Height;
                 
             }
             // The clamped position is stored back so that UpdateWindowContent, which reads
@@ -256,7 +256,10 @@ namespace OSD
                 textFont.SizeInPoints/72,Bound,_strFormat);		//通过转换为图像轮廓提高图像质量
 
             _g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
-            _g.FillPath(new System.Drawing.SolidBrush(textColor), textPath);	//重绘图像
+            System.Drawing.SolidBrush _brush = new System.Drawing.SolidBrush(textColor);
+            _g.FillPath(_brush, textPath);	//重绘图像
+            _brush.Dispose();
+            _strFormat.Dispose();
 		}
 		/// <summary>
 		/// 获取或设置OSD窗口的位置
@@ -374,6 +377,9 @@ namespace OSD
         /// </summary>
         public void Dispose()
         {
+            // The timers stop with the window, so no tick redraws or destroys it again.
+            hideTimer.Dispose();
+            blinkTimer.Dispose();
             DestroyHandle();
         }
 
