@@ -76,7 +76,7 @@ namespace OSD
 		/// <summary>
 		/// 文本闪烁定时器事件处理
 		/// </summary>		
-        void OnBlinkTimerTick(object s, System.EventArgs t)
+        void OnBlinkTimerTick(object sender, System.EventArgs e)
 		{
             // blinkState starts false, so the first tick redraws the full text, which is already
             // showing. The second tick draws an empty string, which leaves the window fully
@@ -97,7 +97,7 @@ namespace OSD
 		/// <summary>
 		/// 窗口显示时间定时器事件处理
 		/// </summary>		
-        void OnHideTimerTick(object s, System.EventArgs t)
+        void OnHideTimerTick(object sender, System.EventArgs e)
 		{		
 			
 			// Destroying the handle removes the window from the screen.
@@ -183,17 +183,17 @@ namespace OSD
             System.IntPtr _hBitmap = _image.GetHbitmap(System.Drawing.Color.FromArgb(0));		//图像转换成位图
             System.IntPtr _hUsedBitmap = GdiNative.SelectObject(_mdc, _hBitmap);			//内存DC中加入图像位图，保存原来的位图
 
-            NativeSize _ptDst = new NativeSize();
-            _ptDst.Width2 = Size.Width;
-            _ptDst.Height2 = Size.Height;
+            NativeSize _size = new NativeSize();
+            _size.Width = Size.Width;
+            _size.Height = Size.Height;
 
-            NativePoint _ptLocal = new NativePoint();
-            _ptLocal.X2 = Location.X;
-            _ptLocal.Y2 = Location.Y;
+            NativePoint _ptDst = new NativePoint();
+            _ptDst.X = Location.X;
+            _ptDst.Y = Location.Y;
 
-            NativePoint _ptAlpha = new NativePoint();
-            _ptAlpha.X2 = 0;
-            _ptAlpha.Y2 = 0;
+            NativePoint _ptSrc = new NativePoint();
+            _ptSrc.X = 0;
+            _ptSrc.Y = 0;
 
             BlendFunction _blend = new BlendFunction();
             _blend.BlendOp = 0;
@@ -205,7 +205,7 @@ namespace OSD
             _blend.AlphaFormat = 1;
         
 
-            UserNative.UpdateLayeredWindow(Handle, _screenDC, ref _ptLocal, ref _ptDst, _mdc, ref _ptAlpha, 0, ref _blend, (int)UserNative.UlwAlpha);     //更新半透明窗口
+            UserNative.UpdateLayeredWindow(Handle, _screenDC, ref _ptDst, ref _size, _mdc, ref _ptSrc, 0, ref _blend, (int)UserNative.UlwAlpha);     //更新半透明窗口
 
             //释放内存，因为COMPATIBLE DC 是從 screen копия，所以Screen创建的，一定要释放掉
 
@@ -228,8 +228,8 @@ namespace OSD
 		/// <summary>
 		/// 重绘图像上的文字
 		/// </summary>
-		/// <param name="s">绘图类</param>
-        void DrawText(System.Windows.Forms.PaintEventArgs s)
+		/// <param name="e">绘图类</param>
+        void DrawText(System.Windows.Forms.PaintEventArgs e)
 		{
 			if (this.Handle==System.IntPtr.Zero) 
 			{
@@ -241,7 +241,7 @@ namespace OSD
 			// Text that does not fit in Bound is cut at a word boundary and ends with an ellipsis.
 			_strFormat.Trimming=System.Drawing.StringTrimming.EllipsisWord;				//修改区域以外的字符以省略号显示出来
 						
-			System.Drawing.Graphics _g=s.Graphics;
+			System.Drawing.Graphics _g=e.Graphics;
             // Each redraw builds a new path, so the previous one is disposed first.
             if (textPath != null)
             {
@@ -413,23 +413,23 @@ namespace OSD
 
         internal struct NativeSize
         {
-            public int Width2;
+            public int Width;
 
-            public int Height2;
+            public int Height;
         }
         internal class GdiNative
         {
             [System.Runtime.InteropServices.DllImport("gdi32.dll", EntryPoint = "CreateCompatibleDC", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-            internal static extern System.IntPtr CreateCompatibleDC(System.IntPtr p0);
+            internal static extern System.IntPtr CreateCompatibleDC(System.IntPtr hdc);
 
             [System.Runtime.InteropServices.DllImport("gdi32.dll", EntryPoint = "DeleteDC", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-            internal static extern bool DeleteDC(System.IntPtr p0);
+            internal static extern bool DeleteDC(System.IntPtr hdc);
 
             [System.Runtime.InteropServices.DllImport("gdi32.dll", EntryPoint = "DeleteObject", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-            internal static extern System.IntPtr DeleteObject(System.IntPtr p0);
+            internal static extern System.IntPtr DeleteObject(System.IntPtr hObject);
 
             [System.Runtime.InteropServices.DllImport("gdi32.dll", EntryPoint = "SelectObject", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-            internal static extern System.IntPtr SelectObject(System.IntPtr p0, System.IntPtr p1);
+            internal static extern System.IntPtr SelectObject(System.IntPtr hdc, System.IntPtr hObject);
 
             private GdiNative()
             {
@@ -470,25 +470,25 @@ namespace OSD
             /// ULW_EX_NORESIZE->0x00000008
             public const uint UlwExNoResize = 8;
 
-            public const uint FlagValue10 = 16;
+            public const uint AwCenter = 16;
 
-            public const uint FlagValue10000 = 65536;
+            public const uint AwHide = 65536;
 
-            public const uint FlagValue20000 = 131072;
+            public const uint AwActivate = 131072;
 
-            public const uint FlagValue40000 = 262144;
+            public const uint AwSlide = 262144;
 
-            public const uint FlagValue80000 = 524288;
+            public const uint AwBlend = 524288;
 
             /// Return Type: int
             /// hWnd: HWND->HWND__*
             /// nCmdShow: int
             [System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "ShowWindow")]
-            public static extern int ShowWindow(System.IntPtr p0, short p1);
+            public static extern int ShowWindow(System.IntPtr hWnd, short nCmdShow);
 
             /// Return Type: HDC->HDC__*
             [System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "GetDC", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-            internal static extern System.IntPtr GetDC(System.IntPtr p0);
+            internal static extern System.IntPtr GetDC(System.IntPtr hWnd);
 
             /// Return Type: BOOL->int
             /// hwnd: HWND->HWND__*
@@ -501,20 +501,20 @@ namespace OSD
             /// pblend: BLENDFUNCTION*
             /// dwFlags: DWORD->unsigned int
             [System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "UpdateLayeredWindow", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-            internal static extern bool UpdateLayeredWindow(System.IntPtr p0, System.IntPtr p1, ref NativePoint p2, ref NativeSize p3, System.IntPtr p4, ref NativePoint p5, int p6, ref BlendFunction p7, int p8);
+            internal static extern bool UpdateLayeredWindow(System.IntPtr hwnd, System.IntPtr hdcDst, ref NativePoint pptDst, ref NativeSize psize, System.IntPtr hdcSrc, ref NativePoint pptSrc, int crKey, ref BlendFunction pblend, int dwFlags);
 
             /// Return Type: int
             /// hWnd: HWND->HWND__*
             /// hDC: HDC->HDC__*
             [System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "ReleaseDC", CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-            internal static extern int ReleaseDC(System.IntPtr p0, System.IntPtr p1);
+            internal static extern int ReleaseDC(System.IntPtr hWnd, System.IntPtr hDC);
         }
 
         internal struct NativePoint
         {
-            public int X2;
+            public int X;
 
-            public int Y2;
+            public int Y;
         }
     };
 	#endregion OSDForm	
