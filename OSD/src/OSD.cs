@@ -60,7 +60,7 @@ namespace OSD
 
 
             // Value 4 shows the window without taking focus away from the active window.
-            UserNative.ShowWindow(Handle, (short)UserNative.ShowNoActivate);
+            UserNative.ShowWindow(Handle, UserNative.ShowNoActivate);
             hideTimer.Tick += new System.EventHandler(OnHideTimerTick);
 		
 			blinkTimer.Enabled=(TheBlinkInterval!=0);			
@@ -145,13 +145,12 @@ namespace OSD
             // Location, places the window where it was created.
             windowLocation = new System.Drawing.Point(_x, _y);
 
-            System.Drawing.Size _size = windowSize;
             _cp.X = _x;
             _cp.Y = _y;
-            _cp.Height = _size.Height;
-            _cp.Width = _size.Width;
+            _cp.Height = windowSize.Height;
+            _cp.Width = windowSize.Width;
             _cp.Parent = System.IntPtr.Zero;
-            uint _style = 2147483648u;
+            uint _style = UserNative.WsPopup;
             _cp.Style = (int)_style;
             // Includes the layered, transparent, tool-window and no-activate bits declared in
             // UserNative, plus 0x08. The layered bit is what lets UpdateLayeredWindow supply the
